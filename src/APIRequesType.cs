@@ -1,0 +1,7 @@
+public enum APIRequesType
+{
+    GET,
+    POST,
+    PUT,
+    DELETE
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace Assets.Scenes.Game.GameManager_.BEHAVIOR.canvas.Controls {
+    public class CloseButton_BEHAVIOR : MonoBehaviour, IPointerClickHandler {
+        public void OnPointerClick(PointerEventData eventData) {
+            Application.Quit();
+        }
+    }
+}

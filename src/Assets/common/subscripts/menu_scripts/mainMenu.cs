@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using AURORS_kernel;
+
+public class MainMenu : MonoBehaviour
+{
+    private void Awake()
+    {
+        InitializerStatics.initializeAfterAuthorization();
+    }
+
+    private void onConnectCallback(bool value)
+    {
+        if (!value) { return; }
+        SceneManager.LoadScene("Scenes/BeforeGame/BeforeGame");
+    }
+
+    public void startGameButton()
+    {   
+        API.connectWebSocket(onConnectCallback);
+    }
+
+    public void exitButton()
+    {
+        Application.Quit();
+    }
+
+    public void bestiary(){
+        SceneManager.LoadScene("Scenes/Bestiary/Bestiary");
+    }
+}

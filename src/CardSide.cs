@@ -1,0 +1,4 @@
+public enum CardSide
+{
+    empty, shirt, face
+}

@@ -1,0 +1,4 @@
+public enum MatchEndType
+{
+    empty, victory, defeat
+}
