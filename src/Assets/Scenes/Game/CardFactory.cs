@@ -149,14 +149,14 @@ public class CardFactory
         return ((float)Math.Round(number * scale, 2, MidpointRounding.AwayFromZero));
     }
 
-    public GameObject getCardByCardInfo<BehaviorScript>(Guid deckId, Guid cardId, string gameObjectName, CardFactory_Substitute substitute)
+    public GameObject getCardByCardInfo<BehaviorScript>(Guid deckId, Guid cardId, string gameObjectName, CardFactory_Substitute substitute = null)
     {
         GameObject filledCardTemplate = getFilledCardTemplate(deckId, cardId, gameObjectName, substitute);
         filledCardTemplate.AddComponent(typeof(BehaviorScript));
         return filledCardTemplate;
     }
 
-    public GameObject getCardByCardInfo(Guid deckId, Guid cardId, string gameObjectName, CardFactory_Substitute substitute)
+    public GameObject getCardByCardInfo(Guid deckId, Guid cardId, string gameObjectName, CardFactory_Substitute substitute = null)
     {
         return getFilledCardTemplate(deckId, cardId, gameObjectName, substitute); ;
     }

@@ -137,7 +137,7 @@ namespace Assets.Scenes.Game.GameManager_
             GameManager_message_playCard_struct gameManager_message_playCard_struct = new GameManager_message_playCard_struct()
             {
                 deckCardId = deckCardId_guid,
-                location = ENTITY_ON_FIELD_LOCATION_TYPE.X_MINION,
+                location = ENTITY_ON_FIELD_LOCATION_TYPE.camp,
                 locationIndex = firstFreePosition
             };
 
@@ -224,10 +224,10 @@ namespace Assets.Scenes.Game.GameManager_
         {
             var playerMinions = stateMachine.I.player.getMinionsOnField();
 
-            ENTITY_ON_FIELD_LOCATION_TYPE location = playerMinions.ContainsKey(minionGuid) ? playerMinions[minionGuid].getLocation() : ENTITY_ON_FIELD_LOCATION_TYPE.NONE_ONE;
+            ENTITY_ON_FIELD_LOCATION_TYPE location = playerMinions.ContainsKey(minionGuid) ? playerMinions[minionGuid].getLocation() : ENTITY_ON_FIELD_LOCATION_TYPE.none;
 
 
-            if (stateMachine.stepPhaseI == GAME_PHASE_TYPE.ATTACK && location == ENTITY_ON_FIELD_LOCATION_TYPE.X_MINION)
+            if (stateMachine.stepPhaseI == GAME_PHASE_TYPE.war && location == ENTITY_ON_FIELD_LOCATION_TYPE.camp)
                 return false;
 
             return true;
@@ -250,12 +250,12 @@ namespace Assets.Scenes.Game.GameManager_
             }
 
 
-            if (stateMachine.stepPhaseI == GAME_PHASE_TYPE.MY_CARD_PLAYED)
+            if (stateMachine.stepPhaseI == GAME_PHASE_TYPE.change)
             {
                 VIEW.field.showTiles(true);
             }
 
-            if (stateMachine.stepPhaseI == GAME_PHASE_TYPE.ATTACK)
+            if (stateMachine.stepPhaseI == GAME_PHASE_TYPE.war)
             {
                 VIEW.field.showTiles(false);
             }

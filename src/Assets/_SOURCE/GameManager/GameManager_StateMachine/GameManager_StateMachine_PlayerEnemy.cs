@@ -1,5 +1,4 @@
 using Assets.Scenes.Game.GameManager_.VIEW;
-using Assets.Scenes.Game.GameManager_.VIEW.childs;
 using AURORS_kernel;
 using AURORS_kernel.Game.Entities_;
 using AURORS_kernel.Game.Players.PlayerEnemy_;

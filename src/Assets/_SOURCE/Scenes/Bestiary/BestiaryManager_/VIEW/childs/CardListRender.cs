@@ -2,7 +2,6 @@ using AURORS_kernel;
 using AURORS_kernel.Deck_;
 using AURORS_kernel.Deck_.Deck_Card_;
 using Assets.Scenes.Bestiary.components.card;
-using Assets.Scenes.MainMenu.VIEW.childs;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -42,10 +42,10 @@ namespace Assets.Scenes.Game.GameManager_.VIEW.field.MinionsOnField
 
             switch (location)
             {
-                case ENTITY_ON_FIELD_LOCATION_TYPE.X_MINION:
+                case ENTITY_ON_FIELD_LOCATION_TYPE.camp:
                     return new Vector3(firstTile_MinionsEnemy.x - currentLocation, firstTile_MinionsEnemy.y, firstTile_MinionsEnemy.z);
 
-                case ENTITY_ON_FIELD_LOCATION_TYPE.X_PROTECTOR:
+                case ENTITY_ON_FIELD_LOCATION_TYPE.portal:
                     return new Vector3(firstTile_ProtectorsEnemy.x - currentLocation, firstTile_ProtectorsEnemy.y, firstTile_ProtectorsEnemy.z);
             }
 

@@ -42,10 +42,10 @@ namespace Assets.Scenes.Game.GameManager_.VIEW.field.MinionsOnField
 
             switch (location)
             {
-                case ENTITY_ON_FIELD_LOCATION_TYPE.X_MINION:
+                case ENTITY_ON_FIELD_LOCATION_TYPE.camp:
                     return new Vector3(firstTile_MinionsI.x - currentLocation, firstTile_MinionsI.y, firstTile_MinionsI.z);
 
-                case ENTITY_ON_FIELD_LOCATION_TYPE.X_PROTECTOR:
+                case ENTITY_ON_FIELD_LOCATION_TYPE.portal:
                     return new Vector3(firstTile_ProtectorsI.x - currentLocation, firstTile_ProtectorsI.y, firstTile_ProtectorsI.z);
             }
 
