@@ -100,7 +100,8 @@ namespace UnityEngine {
                 ((RectTransform)obj.transform).sizeDelta = new Vector2((float)node["sizeDelta"][0], (float)node["sizeDelta"][1]);
             foreach (JsonNode child in node["children"]?.AsArray() ?? new JsonArray())
                 loadPrefab(child, obj.transform);
-            obj.transform.SetParent(parent, false);
+            if (parent != null)
+                obj.transform.SetParent(parent, false);
             return obj;
         }
     }

@@ -178,7 +178,10 @@ namespace UnityEngine {
             parentTransform?.children.Remove(this);
             GameObject.roots.Remove(gameObject);
             parentTransform = parent;
-            parent?.children.Add(this);
+            if (parent == null)
+                GameObject.roots.Add(gameObject);
+            else
+                parent.children.Add(this);
             if (worldPositionStays)
                 position = worldPosition;
         }

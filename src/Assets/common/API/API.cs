@@ -30,7 +30,7 @@ static class API
     static HttpClient client;
     static string webSocketProtocol = "ws";
     static string baseProtocol = "http";
-    static string baseUri = "test-game-server.example:2409";
+    static string baseUri = System.Environment.GetEnvironmentVariable("AURORS_SERVER") ?? "test-game-server.example:2409";
     static string suffixUri = "client";
     static string mediaType = "application/json";
     static Encoding encoding = Encoding.UTF8;

@@ -59,11 +59,11 @@ namespace Assets.Scenes.Game.GameManager_
         {
             switch (whoIsWin)
             {
-                case WHO_IS_TYPE.ME:
+                case WHO_IS_TYPE.ENEMY:
                     ClientMetadata.matchEndWindow = MatchEndType.defeat;
                     break;
 
-                case WHO_IS_TYPE.ENEMY:
+                case WHO_IS_TYPE.ME:
                     ClientMetadata.matchEndWindow = MatchEndType.victory;
                     break;
             }
