@@ -92,7 +92,7 @@ namespace Host {
             GameObject found = GameObject.Find(names[0]);
             for (int index = 1; index < names.Length && found != null; index++)
                 found = found.transform.Find(names[index])?.gameObject;
-            return found;
+            return found != null && found.activeInHierarchy ? found : null;
         }
 
         public static string show() {
