@@ -64,10 +64,6 @@ namespace UnityEngine {
             return attach((Component)Activator.CreateInstance(componentType, true));
         }
 
-        public T AddComponent<T>() where T : Component {
-            return (T)AddComponent(typeof(T));
-        }
-
         public void SendMessage(string methodName) {
             foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList())
                 behaviour.call(methodName);
