@@ -19,6 +19,12 @@ namespace Tests {
             Play.run("type login " + Play.newLogin(), "click signIn");
             Play.until(() => Play.find("errorMessage") != null);
             Assert.Equal("Учетной записи не существует", Play.text("errorMessage"));
+            string log = Play.offline(() => {
+                Play.run("type login " + login, "type password " + Play.password, "click signIn");
+                Play.until(() => Play.logged("HttpRequestException"));
+            });
+            Assert.DoesNotContain("ThrowAsync", log);
+            Assert.Equal(ClientMetadata.sceneName_Authorization, Play.scene);
 
             Play.load(ClientMetadata.sceneName_MainMenu, "type login " + login, "type password " + Play.password, "click signIn");
         }
@@ -39,6 +45,12 @@ namespace Tests {
             Play.fill("Nick", login, Play.password, Play.password, "Ann", "Lee");
             Play.until(() => Play.find("errorMessage") != null);
             Assert.Equal("Этот логин уже занят!", Play.text("errorMessage"));
+            string log = Play.offline(() => {
+                Play.fill("Nick", Play.newLogin(), Play.password, Play.password, "Ann", "Lee");
+                Play.until(() => Play.logged("HttpRequestException"));
+            });
+            Assert.DoesNotContain("ThrowAsync", log);
+            Assert.Null(Play.find("errorMessage"));
             Play.load(ClientMetadata.sceneName_Authorization, "click back");
         }
 
@@ -55,9 +67,22 @@ namespace Tests {
         public void mainMenu() {
             Play.begin();
             Play.signIn();
+            string log = Play.offline(() => {
+                Play.run("click startGame");
+                Play.until(() => Play.logged("WebSocket.Connent"));
+            });
+            Assert.DoesNotContain("ThrowAsync", log);
+            Assert.Equal(ClientMetadata.sceneName_MainMenu, Play.scene);
+
             Play.load(ClientMetadata.sceneName_Bestiary, "click bestiary");
             Play.load(ClientMetadata.sceneName_MainMenu, "click back");
             Play.load(ClientMetadata.sceneName_BeforeGame, "click startGame");
+            log = Play.offline(() => {
+                Play.until(() => Play.logged("WebSocket.Receive"));
+                Play.run("click plants", "click choise");
+                Play.until(() => Play.logged("WebSocket.Send"));
+            });
+            Assert.DoesNotContain("ThrowAsync", log);
         }
 
         [Fact]
@@ -93,6 +118,15 @@ namespace Tests {
             Play.run("wait 0.1");
             Assert.True(Play.find("spinner").transform.eulerAngles.z < angle);
             Play.load(ClientMetadata.sceneName_MainMenu, "click cancel");
+
+            Play.load(ClientMetadata.sceneName_BeforeGame, "click startGame");
+            Play.run("click plants", "click choise");
+            Play.until(() => Play.find("spinner") != null);
+            string log = Play.offline(() => {
+                Play.until(() => Play.logged("WebSocket.Receive"));
+                Play.load(ClientMetadata.sceneName_MainMenu, "click cancel");
+            });
+            Assert.DoesNotContain("ThrowAsync", log);
 
             Play.load(ClientMetadata.sceneName_BeforeGame, "click startGame");
             Play.run("click plants", "click choise");

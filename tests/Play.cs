@@ -5,9 +5,11 @@ using System.Net;
 using System.Net.Sockets;
 using System.Net.WebSockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using AURORS_kernel;
 using AURORS_kernel.Game;
+using Microsoft.AspNetCore.Builder;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -22,6 +24,9 @@ namespace Tests {
         public static string server;
         public static int quits;
         public static Enemy enemy;
+        public static StringWriter log;
+
+        static WebApplication app;
 
         public static string scene { get { return SceneManager.GetActiveScene().name; } }
 
@@ -32,7 +37,7 @@ namespace Tests {
                 server = "localhost:" + ((IPEndPoint)listener.LocalEndpoint).Port;
                 listener.Stop();
                 Environment.SetEnvironmentVariable("AURORS_SERVER", server);
-                GameServer.Program.createApp(new[] { "--urls", "http://" + server }).StartAsync().Wait();
+                startServer();
                 Application.quitting += () => quits++;
                 Host.Program.start();
             }
@@ -42,6 +47,31 @@ namespace Tests {
             }
             SceneManager.LoadScene(ClientMetadata.sceneName_Authorization);
             until(() => find("Authorization") != null);
+        }
+
+        static void startServer() {
+            app = GameServer.Program.createApp(new[] { "--urls", "http://" + server });
+            Task.Run(() => app.StartAsync()).Wait();
+        }
+
+        public static string offline(Action steps) {
+            Task.Run(() => app.StopAsync(new CancellationToken(true))).Wait();
+            TextWriter console = Console.Out;
+            Console.SetOut(log = new StringWriter());
+            try {
+                steps();
+                Host.Program.wait(0.2f);
+            }
+            finally {
+                Console.SetOut(console);
+                startServer();
+            }
+            return log.ToString();
+        }
+
+        public static bool logged(string text) {
+            lock (Console.Out)
+                return log.ToString().Contains(text);
         }
 
         public static void run(params string[] commands) {

@@ -69,7 +69,7 @@ namespace GameServer {
                 if (socket.State == WebSocketState.CloseReceived)
                     await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);
             }
-            catch (WebSocketException) { }
+            catch (Exception e) when (e is WebSocketException || e is OperationCanceledException) { }
             return null;
         }
 

@@ -34,7 +34,7 @@ namespace Assets.common.API
 
                 await Receive();
             }
-            catch (IOException ex)
+            catch (Exception ex) when (ex is IOException || ex is WebSocketException || ex is ObjectDisposedException)
             {
                 Debug.Log(ex);
                 onConnectCallback(false);
@@ -77,13 +77,18 @@ namespace Assets.common.API
 
         public async Task Send(string message)
         {
+            if (webSocket == null)
+            {
+                return;
+            }
+
             try
             {
                 var encoded = Encoding.UTF8.GetBytes(message);
                 var buffer = new ArraySegment<byte>(encoded, 0, encoded.Length);
                 await webSocket.SendAsync(buffer, WebSocketMessageType.Text, true, CancellationToken.None);
             }
-            catch (IOException ex)
+            catch (Exception ex) when (ex is IOException || ex is WebSocketException || ex is ObjectDisposedException)
             {
                 Debug.Log(ex);
             }
@@ -105,7 +110,7 @@ namespace Assets.common.API
                     onCloseCallback(true);
                 }
             }
-            catch (IOException ex)
+            catch (Exception ex) when (ex is IOException || ex is WebSocketException || ex is ObjectDisposedException)
             {
                 Debug.Log(ex);
                 if (onCloseCallback != null)

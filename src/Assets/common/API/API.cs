@@ -120,7 +120,7 @@ static class API
             ClassNameOutput responseObject = JSON.deserialize<ClassNameOutput>(response.Content.ReadAsStringAsync().Result);
             callback(responseObject);
         }
-        catch (System.IO.IOException e)
+        catch (System.Exception e) when (e is System.IO.IOException || e is HttpRequestException)
         {
             UnityEngine.Debug.Log(e);
             callback(default(ClassNameOutput));
@@ -152,7 +152,7 @@ static class API
 
             return response;
         }
-        catch (System.IO.IOException e)
+        catch (System.Exception e) when (e is System.IO.IOException || e is HttpRequestException)
         {
             UnityEngine.Debug.Log(e);
             return new HttpResponseMessage();

@@ -30,6 +30,11 @@ public class Authorization : MonoBehaviour
 
     private void callBackSingInButton<T>(T responceObj) where T : AUTHORIZATION_Output
     {
+        if (responceObj == null)
+        {
+            return;
+        }
+
         if (responceObj.message.type.Equals(MESSAGE_TYPE.ERROR))
         {
             switch (responceObj.message.description)

@@ -72,6 +72,11 @@ public class RegistrationRoot : MonoBehaviour
 
     private void callBackCreateButton<T>(T responceObj) where T : REGISTRATION_Output
     {
+        if (responceObj == null)
+        {
+            return;
+        }
+
         if (responceObj.message.type.Equals(MESSAGE_TYPE.ERROR) && responceObj.message.description.Equals("duplicateLogin"))
         {
             openRegistrationErrorMessage("Этот логин уже занят!");
