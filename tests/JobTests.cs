@@ -69,7 +69,7 @@ namespace Tests {
             Play.signIn();
             string log = Play.offline(() => {
                 Play.run("click startGame");
-                Play.until(() => Play.logged("WebSocket.Connent"));
+                Play.until(() => Play.logged("WebSocket.Connect"));
             });
             Assert.DoesNotContain("ThrowAsync", log);
             Assert.Equal(ClientMetadata.sceneName_MainMenu, Play.scene);

@@ -18,9 +18,9 @@ namespace Assets.Scenes.Bestiary {
 
         void Awake() {
             Dictionary<string, Dictionary<string, GameObject>> components = new Dictionary<string, Dictionary<string, GameObject>>();
-            Dictionary<string, GameObject> cardListRenderComponenets = new Dictionary<string, GameObject>();
-            cardListRenderComponenets.Add("cardListContent", this.cardListContent);
-            components.Add("CardListRender", cardListRenderComponenets);
+            Dictionary<string, GameObject> cardListRenderComponents = new Dictionary<string, GameObject>();
+            cardListRenderComponents.Add("cardListContent", this.cardListContent);
+            components.Add("CardListRender", cardListRenderComponents);
 
             Dictionary<string, GameObject> cardInfoRenderComponents = new Dictionary<string, GameObject>();
             cardInfoRenderComponents.Add("cardPreview", this.cardPreview);

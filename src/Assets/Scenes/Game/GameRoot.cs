@@ -36,15 +36,15 @@ namespace Assets.Scenes.Game
             fieldElements.Add("portalArea", portalArea);
             parentGameObjectGroup.Add("fieldElements", fieldElements);
 
-            Dictionary<string, GameObject> minionsOnField1 = new Dictionary<string, GameObject>();
-            minionsOnField1.Add("root", rootField);
-            minionsOnField1.Add("figure", figure);
-            parentGameObjectGroup.Add("MinionsOnField_I", minionsOnField1);
+            Dictionary<string, GameObject> minionsOnField_I = new Dictionary<string, GameObject>();
+            minionsOnField_I.Add("root", rootField);
+            minionsOnField_I.Add("figure", figure);
+            parentGameObjectGroup.Add("MinionsOnField_I", minionsOnField_I);
 
-            Dictionary<string, GameObject> minionsOnField2 = new Dictionary<string, GameObject>();
-            minionsOnField2.Add("root", rootField);
-            minionsOnField2.Add("figure", figure);
-            parentGameObjectGroup.Add("MinionsOnField_Enemy", minionsOnField2);
+            Dictionary<string, GameObject> minionsOnField_Enemy = new Dictionary<string, GameObject>();
+            minionsOnField_Enemy.Add("root", rootField);
+            minionsOnField_Enemy.Add("figure", figure);
+            parentGameObjectGroup.Add("MinionsOnField_Enemy", minionsOnField_Enemy);
 
             Dictionary<string, GameObject> canvasElements = new Dictionary<string, GameObject>();
             canvasElements.Add("myHealth", myHealth);
@@ -59,13 +59,13 @@ namespace Assets.Scenes.Game
             phaseButtonElements.Add("phaseButton", phaseButton);
             parentGameObjectGroup.Add("PhaseButton_VIEW", phaseButtonElements);
 
-            Dictionary<string, GameObject> cardsInHand1 = new Dictionary<string, GameObject>();
-            cardsInHand1.Add("myHand", myHand);
-            parentGameObjectGroup.Add("CardsInHand_I", cardsInHand1);
+            Dictionary<string, GameObject> cardsInHand_I = new Dictionary<string, GameObject>();
+            cardsInHand_I.Add("myHand", myHand);
+            parentGameObjectGroup.Add("CardsInHand_I", cardsInHand_I);
 
-            Dictionary<string, GameObject> cardsInHand2 = new Dictionary<string, GameObject>();
-            cardsInHand2.Add("enemyHand", enemyHand);
-            parentGameObjectGroup.Add("CardsInHand_Enemy", cardsInHand2);
+            Dictionary<string, GameObject> cardsInHand_Enemy = new Dictionary<string, GameObject>();
+            cardsInHand_Enemy.Add("enemyHand", enemyHand);
+            parentGameObjectGroup.Add("CardsInHand_Enemy", cardsInHand_Enemy);
 
             Dictionary<string, GameObject> moreInfoCard = new Dictionary<string, GameObject>();
             moreInfoCard.Add("root", rootCanvas);
@@ -97,13 +97,13 @@ namespace Assets.Scenes.Game
             //hero2
             enemyHalf.GetComponent<RectTransform>().sizeDelta = new Vector2(0, halfHeight);
             enemyHalf.GetComponent<RectTransform>().position = new Vector3(0, halfHeight, 0);
-            Vector3 heroLocalPosition2 = enemyHero.transform.localPosition;
-            enemyHero.transform.localPosition = new Vector3(heroLocalPosition2.x + heroAvatarSide / 2, heroLocalPosition2.y - heroAvatarSide / 2, heroLocalPosition2.z);
+            Vector3 enemyHeroLocalPosition = enemyHero.transform.localPosition;
+            enemyHero.transform.localPosition = new Vector3(enemyHeroLocalPosition.x + heroAvatarSide / 2, enemyHeroLocalPosition.y - heroAvatarSide / 2, enemyHeroLocalPosition.z);
 
             //hand2
             enemyHand.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
-            Vector3 localPosition2 = enemyHand.transform.localPosition;
-            enemyHand.transform.localPosition = new Vector3(localPosition2.x - width / 2 - ClientMetadata.marginRight, localPosition2.y - height / 2, localPosition2.z);
+            Vector3 enemyHandLocalPosition = enemyHand.transform.localPosition;
+            enemyHand.transform.localPosition = new Vector3(enemyHandLocalPosition.x - width / 2 - ClientMetadata.marginRight, enemyHandLocalPosition.y - height / 2, enemyHandLocalPosition.z);
         }
 
         private void OnApplicationQuit()

@@ -55,7 +55,7 @@ static class API
     {
         string requestUri = getUpdateRequestUri(webSocketControllerName, true);
 
-        await webSocket.Connent(requestUri, onConnectCallback);
+        await webSocket.Connect(requestUri, onConnectCallback);
     }
 
     public static async void SendWebSocket(string message)
@@ -92,9 +92,9 @@ static class API
         await getAPIResponseMessage<ClassNameInput, ClassNameOutput>(requestUri, type, content, callback);
     }
 
-    private static string getUpdateRequestUri(string requestUri, bool isWebSockedUri)
+    private static string getUpdateRequestUri(string requestUri, bool isWebSocketUri)
     {
-        string protocol = isWebSockedUri
+        string protocol = isWebSocketUri
             ? webSocketProtocol
             : baseProtocol;
 
@@ -103,10 +103,10 @@ static class API
 
     private static async Task getAPIResponseMessage<ClassNameInput, ClassNameOutput>(string requestUri, APIRequesType type, ClassNameInput content, FUNC_VOID_GENERIC<ClassNameOutput> callback)
     {
-        string webSocketUri = getUpdateRequestUri(requestUri, false);
+        string updatedRequestUri = getUpdateRequestUri(requestUri, false);
         string message = JSON.serialize(content);
 
-        HttpResponseMessage response = await getResponse(webSocketUri, type, message);
+        HttpResponseMessage response = await getResponse(updatedRequestUri, type, message);
 
         try
         {

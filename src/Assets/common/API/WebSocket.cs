@@ -22,7 +22,7 @@ namespace Assets.common.API
             onCloseCallback = webSocketCallBacks.onCloseCallback;
         }
 
-        public async Task Connent(string uri, FUNC_VOID_BOOLEAN onConnectCallback)
+        public async Task Connect(string uri, FUNC_VOID_BOOLEAN onConnectCallback)
         {
             try
             {

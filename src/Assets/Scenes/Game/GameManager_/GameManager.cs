@@ -40,13 +40,13 @@ namespace Assets.Scenes.Game.GameManager_
 
         static void onReceivedCallback(string value)
         {
-            GameToClient e = JSON.deserialize<GameToClient>(value);
-            WHO_IS_TYPE whoIsWin = e.whoIsWin;
+            GameToClient newState = JSON.deserialize<GameToClient>(value);
+            WHO_IS_TYPE whoIsWin = newState.whoIsWin;
 
             switch (whoIsWin)
             {
                 case WHO_IS_TYPE.NONE:
-                    stateMachine.start(e);
+                    stateMachine.start(newState);
                     break;
 
                 default:

@@ -7,12 +7,12 @@ public class BeforeGame_ChoiseButtonBehavior : MonoBehaviour, IPointerClickHandl
 {
     public void OnPointerClick(PointerEventData e)
     {
-        MATCHMAKING buffer = new MATCHMAKING();
-        buffer.userId = ClientMetadata.userInfo.guid;
-        buffer.wherefromType = WEB_SOCKET_WHEREFROM_TYPE.BEFORE_GAME;
-        buffer.operationType = MATCHMAKING_OPERATION_TYPE.TRANSFORM_TO_QUEUE;
-        buffer.deckId = ClientMetadata.beforeGame_selectedDeckId;
+        MATCHMAKING matchmaking = new MATCHMAKING();
+        matchmaking.userId = ClientMetadata.userInfo.guid;
+        matchmaking.wherefromType = WEB_SOCKET_WHEREFROM_TYPE.BEFORE_GAME;
+        matchmaking.operationType = MATCHMAKING_OPERATION_TYPE.TRANSFORM_TO_QUEUE;
+        matchmaking.deckId = ClientMetadata.beforeGame_selectedDeckId;
 
-        API.SendWebSocket(JSON.serialize<MATCHMAKING>(buffer));
+        API.SendWebSocket(JSON.serialize<MATCHMAKING>(matchmaking));
     }
 }

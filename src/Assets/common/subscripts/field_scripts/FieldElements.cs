@@ -47,18 +47,18 @@ class FieldElements : MonoBehaviour
 
     public void showPortalArea()
     {
-        Vector3 positoinFieldPoratlArea = new Vector3(7.9f, 0.02f, 0f);
-        GameObject fieldPoratlArea = UnityEngine.Object.Instantiate(portalArea, positoinFieldPoratlArea, Quaternion.identity);
-        fieldPoratlArea.name = "portalArea";
-        fieldPoratlArea.transform.SetParent(rootContainer.transform);
+        Vector3 positionFieldPortalArea = new Vector3(7.9f, 0.02f, 0f);
+        GameObject fieldPortalArea = UnityEngine.Object.Instantiate(portalArea, positionFieldPortalArea, Quaternion.identity);
+        fieldPortalArea.name = "portalArea";
+        fieldPortalArea.transform.SetParent(rootContainer.transform);
     }
 
     public void hidingPortalArea()
     {
-        Transform tmp = rootContainer.transform.Find("portalArea");
-        if (tmp != null)
+        Transform portalAreaTransform = rootContainer.transform.Find("portalArea");
+        if (portalAreaTransform != null)
         {
-            UnityEngine.Object.Destroy(tmp.gameObject);
+            UnityEngine.Object.Destroy(portalAreaTransform.gameObject);
         }
         
     }

@@ -67,12 +67,12 @@ public class Authorization : MonoBehaviour
     {
         errorMessage.SetActive(false);
 
-        AUTHORIZATION_Input tmp = new AUTHORIZATION_Input();
-        tmp.login = loginInputField.GetComponent<InputField>().text;
-        tmp.password = passwordInputField.GetComponent<InputField>().text;
-        tmp.version = "2fZavFrIhXAk";
+        AUTHORIZATION_Input authorizationInput = new AUTHORIZATION_Input();
+        authorizationInput.login = loginInputField.GetComponent<InputField>().text;
+        authorizationInput.password = passwordInputField.GetComponent<InputField>().text;
+        authorizationInput.version = "2fZavFrIhXAk";
 
-        API.callAutorisation<AUTHORIZATION_Input, AUTHORIZATION_Output>(tmp, this.callBackSingInButton);
+        API.callAutorisation<AUTHORIZATION_Input, AUTHORIZATION_Output>(authorizationInput, this.callBackSingInButton);
     }
 
     public void cancelButton()

@@ -150,14 +150,14 @@ public class RegistrationRoot : MonoBehaviour
             return;
         }
 
-        REGISTRATION_Input tmp = new REGISTRATION_Input();
-        tmp.nick = nick;
-        tmp.login = login;
-        tmp.password = password;
-        tmp.firstName = firstName;
-        tmp.lastName = lastName;
+        REGISTRATION_Input registrationInput = new REGISTRATION_Input();
+        registrationInput.nick = nick;
+        registrationInput.login = login;
+        registrationInput.password = password;
+        registrationInput.firstName = firstName;
+        registrationInput.lastName = lastName;
 
-        API.callRegistration<REGISTRATION_Input, REGISTRATION_Output>(tmp, this.callBackCreateButton);
+        API.callRegistration<REGISTRATION_Input, REGISTRATION_Output>(registrationInput, this.callBackCreateButton);
     }
 
     public void backButton()

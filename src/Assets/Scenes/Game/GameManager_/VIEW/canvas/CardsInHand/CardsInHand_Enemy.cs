@@ -33,11 +33,11 @@ namespace Assets.Scenes.Game.GameManager_.VIEW.canvas.CardsInHand
         }
 
 
-        void addOne(string deckCardId)
+        void addOne(string cardIndex)
         {
             GameObject card = cardModel.getCardByCardInfo(ID.dummyGuid, ID.dummyGuid, "", null);
 
-            string id = ID.getNewId("EnemyCard", deckCardId);
+            string id = ID.getNewId("EnemyCard", cardIndex);
             card.name = id;
 
             card.transform.parent = hand.transform;

@@ -27,23 +27,23 @@ namespace Assets.Scenes.Game.GameManager_.VIEW.canvas.CardsInHand
 
         public void rerender(
             Guid deckId,
-            FUNC__GENERIC1___GENERIC2<CardFactory_Substitute, Guid> getCardInGameInfoByDeckCardId,
+            FUNC__GENERIC1___GENERIC2<CardFactory_Substitute, Guid> getCardFactory_SubstituteByDeckCardId,
             List<Guid> oldValue,
             List<Guid> newValue,
-            Dictionary<Guid, Guid> oldList,
-            Dictionary<Guid, Guid> newList
+            Dictionary<Guid, Guid> oldCardIdByDeckCardId,
+            Dictionary<Guid, Guid> newCardIdByDeckCardId
         )
         {
             removeAll();
 
             foreach (Guid deckCardId in newValue)
             {
-                if (!newList.ContainsKey(deckCardId))
+                if (!newCardIdByDeckCardId.ContainsKey(deckCardId))
                     return;
 
-                Guid cardId = newList[deckCardId];
+                Guid cardId = newCardIdByDeckCardId[deckCardId];
 
-                CardFactory_Substitute cardFactory_Substitute = getCardInGameInfoByDeckCardId(deckCardId);
+                CardFactory_Substitute cardFactory_Substitute = getCardFactory_SubstituteByDeckCardId(deckCardId);
                 addMyCard(deckId, cardId, deckCardId, cardFactory_Substitute);
             }
         }
@@ -77,10 +77,10 @@ namespace Assets.Scenes.Game.GameManager_.VIEW.canvas.CardsInHand
             cards.Clear();
         }
 
-        public void removeMyCard(Guid cardId)
+        public void removeMyCard(Guid deckCardId)
         {
-            Destroy(this.cards[cardId]);
-            cards.Remove(cardId);
+            Destroy(this.cards[deckCardId]);
+            cards.Remove(deckCardId);
 
             this.reviewPositionMyCards();
         }

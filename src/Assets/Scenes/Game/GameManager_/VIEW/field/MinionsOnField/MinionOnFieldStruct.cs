@@ -2,7 +2,7 @@ using AURORS_kernel;
 using System;
 using UnityEngine;
 
-namespace Assets.Scenes.Game.GameManager_.VIEW.@field.MinionsOnField
+namespace Assets.Scenes.Game.GameManager_.VIEW.field.MinionsOnField
 {
     public struct MinionOnFieldStruct
     {
