@@ -5,6 +5,7 @@ using Assets.Scenes.Bestiary;
 using Assets.Scenes.Game;
 using Assets.Scenes.Game.GameManager_.BEHAVIOR.canvas.Controls;
 using Assets.Scenes.Game.GameManager_.BEHAVIOR.field;
+using AURORS_kernel;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -121,7 +122,7 @@ namespace Host {
             create("health", root.figure, typeof(TextMesh));
             hidden(create("activeIndicator", root.figure));
             root.prefabTilesOfTheChoice = create("tilesOfTheChoice", prefabs);
-            for (int index = 0; index < 7; index++)
+            for (int index = 0; index < Constans.locationIndexMax; index++)
                 create("tile~" + index, root.prefabTilesOfTheChoice, typeof(TilesOfTheChoice_Tile_BEHAVIOR));
             root.portalArea = create("portalArea", prefabs);
         }

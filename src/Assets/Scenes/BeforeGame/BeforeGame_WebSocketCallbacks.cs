@@ -54,11 +54,11 @@ namespace Assets.Scenes.BeforeGame
         }
         private static void openGameScene()
         {
-            SceneManager.LoadScene("Scenes/Game/Game");
+            SceneManager.LoadScene(ClientMetadata.sceneName_Game);
         }
         private static void openMainMenu(bool value)
         {
-            SceneManager.LoadScene("Scenes/MainMenu/MainMenu");
+            SceneManager.LoadScene(ClientMetadata.sceneName_MainMenu);
         }
     }
 }

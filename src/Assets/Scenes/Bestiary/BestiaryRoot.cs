@@ -58,7 +58,7 @@ namespace Assets.Scenes.Bestiary {
         }
 
         public void onClickBackButton() {
-            SceneManager.LoadScene("Scenes/MainMenu/MainMenu");
+            SceneManager.LoadScene(ClientMetadata.sceneName_MainMenu);
         }
     }
 }

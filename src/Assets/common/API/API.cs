@@ -145,7 +145,7 @@ static class API
 
             response.EnsureSuccessStatusCode();
 
-            if ((int)response.StatusCode != 200)
+            if (response.StatusCode != System.Net.HttpStatusCode.OK)
             {
                 throw new HttpRequestException();
             }

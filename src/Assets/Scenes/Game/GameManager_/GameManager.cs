@@ -67,7 +67,7 @@ namespace Assets.Scenes.Game.GameManager_
                     ClientMetadata.matchEndWindow = MatchEndType.victory;
                     break;
             }
-            UnityEngine.SceneManagement.SceneManager.LoadScene("Scenes/EndMatch/EndMatch");
+            UnityEngine.SceneManagement.SceneManager.LoadScene(ClientMetadata.sceneName_EndMatch);
         }
 
         static void onCloseCallback(bool value) { }

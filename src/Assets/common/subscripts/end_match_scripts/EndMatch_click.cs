@@ -7,6 +7,6 @@ using AURORS_kernel;
 public class EndMatch_click : MonoBehaviour, IPointerClickHandler
 {
     public void OnPointerClick (PointerEventData e) {
-        SceneManager.LoadScene("Scenes/MainMenu/MainMenu");
+        SceneManager.LoadScene(ClientMetadata.sceneName_MainMenu);
     }
 }

@@ -12,7 +12,7 @@ public class MainMenu : MonoBehaviour
     private void onConnectCallback(bool value)
     {
         if (!value) { return; }
-        SceneManager.LoadScene("Scenes/BeforeGame/BeforeGame");
+        SceneManager.LoadScene(ClientMetadata.sceneName_BeforeGame);
     }
 
     public void startGameButton()
@@ -26,6 +26,6 @@ public class MainMenu : MonoBehaviour
     }
 
     public void bestiary(){
-        SceneManager.LoadScene("Scenes/Bestiary/Bestiary");
+        SceneManager.LoadScene(ClientMetadata.sceneName_Bestiary);
     }
 }

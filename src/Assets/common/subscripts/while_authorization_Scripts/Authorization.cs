@@ -59,7 +59,7 @@ public class Authorization : MonoBehaviour
         if (responceObj.message.type.Equals(MESSAGE_TYPE.SUCCESS))
         {
             ClientMetadata.userInfo = responceObj.userInfo;
-            SceneManager.LoadScene("Scenes/MainMenu/MainMenu");
+            SceneManager.LoadScene(ClientMetadata.sceneName_MainMenu);
         }
     }
 
@@ -70,7 +70,7 @@ public class Authorization : MonoBehaviour
         AUTHORIZATION_Input authorizationInput = new AUTHORIZATION_Input();
         authorizationInput.login = loginInputField.GetComponent<InputField>().text;
         authorizationInput.password = passwordInputField.GetComponent<InputField>().text;
-        authorizationInput.version = "2fZavFrIhXAk";
+        authorizationInput.version = ClientMetadata.serverVersion;
 
         API.callAutorisation<AUTHORIZATION_Input, AUTHORIZATION_Output>(authorizationInput, this.callBackSingInButton);
     }
@@ -82,7 +82,7 @@ public class Authorization : MonoBehaviour
 
     public void onClickRegistrationButton()
     {
-        SceneManager.LoadScene("Scenes/Registration/Registration");
+        SceneManager.LoadScene(ClientMetadata.sceneName_Registration);
     }
 
     private void openAuthorizationErrorMessage(string desctiption)

@@ -174,6 +174,6 @@ public class RegistrationRoot : MonoBehaviour
         repeatPasswordField.text = "";
         firstNameField.text = "";
         lastNameField.text = "";
-        SceneManager.LoadScene("Scenes/Аuthorization/Аuthorization");
+        SceneManager.LoadScene(ClientMetadata.sceneName_Authorization);
     }
 }
