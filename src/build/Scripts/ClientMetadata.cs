@@ -73,8 +73,7 @@ internal static class ClientMetadata
             return null;
         }
 
-        Deck_Card blueprint = deck.cards[cardId];
-        return blueprint;
+        return deck.cards[cardId];
     }
 
     public static Deck getDeckByDeckId(Guid deckId)

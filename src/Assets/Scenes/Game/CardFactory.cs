@@ -112,7 +112,7 @@ public class CardFactory
             Text health = template.transform.Find("health").gameObject.transform.Find("text").gameObject.GetComponent<Text>();
             health.fontSize = getResultOfScaling(health.fontSize, scale);
 
-            Text description = template.transform.Find("description").gameObject.gameObject.transform.Find("text").gameObject.GetComponent<Text>();
+            Text description = template.transform.Find("description").gameObject.transform.Find("text").gameObject.GetComponent<Text>();
             description.fontSize = getResultOfScaling(description.fontSize, scale);
 
             return;
@@ -158,7 +158,7 @@ public class CardFactory
 
     public GameObject getCardByCardInfo(Guid deckId, Guid cardId, string gameObjectName, CardFactory_Substitute substitute = null)
     {
-        return getFilledCardTemplate(deckId, cardId, gameObjectName, substitute); ;
+        return getFilledCardTemplate(deckId, cardId, gameObjectName, substitute);
     }
 
     private GameObject getFilledCardTemplate(Guid deckId, Guid cardId, string gameObjectName, CardFactory_Substitute substitute)
@@ -188,7 +188,7 @@ public class CardFactory
         gameObject.name = string.IsNullOrEmpty(gameObjectName) ? "" : gameObjectName;
 
         string cardImageName = cardInfo.getAvatarName();
-        string pathToCardImage = string.IsNullOrEmpty(cardImageName) ? null : string.Format("Images/CardAvatars/" + cardImageName);
+        string pathToCardImage = string.IsNullOrEmpty(cardImageName) ? null : string.Format("Images/CardAvatars/{0}", cardImageName);
         gameObject.transform.Find("picture").gameObject.GetComponent<Image>().sprite = (pathToCardImage == null) ? null : Resources.Load<Sprite>(pathToCardImage);
 
         string cardDisplayName = cardInfo.getDisplayName();
@@ -198,7 +198,7 @@ public class CardFactory
         gameObject.transform.Find("price").gameObject.transform.Find("text").gameObject.GetComponent<Text>().text = (cardPrices == null) ? "" : cardPrices;
 
         string cardDescription = cardInfo.getDescriptionBehavior();
-        gameObject.transform.Find("description").gameObject.transform.Find("text").gameObject.gameObject.GetComponent<Text>().text = (cardDescription == null) ? "" : cardDescription;
+        gameObject.transform.Find("description").gameObject.transform.Find("text").gameObject.GetComponent<Text>().text = (cardDescription == null) ? "" : cardDescription;
 
         string actTypes = getTypeDisplayName(deck, cardInfo);
         gameObject.transform.Find("activityType").gameObject.GetComponent<Text>().text = actTypes;
@@ -228,7 +228,7 @@ public class CardFactory
         }
 
         string cardIconName = deck.info.getIconName();
-        string pathToCardIcon = string.IsNullOrEmpty(cardIconName) ? null : string.Format("Images/CardTemplate/Stamps/" + cardIconName);
+        string pathToCardIcon = string.IsNullOrEmpty(cardIconName) ? null : string.Format("Images/CardTemplate/Stamps/{0}", cardIconName);
         Sprite cardIcon = (pathToCardIcon == null) ? null : Resources.Load<Sprite>(pathToCardIcon);
         gameObject.transform.Find("stamp").gameObject.transform.Find("iconName").GetComponent<Image>().sprite = cardIcon;
     }

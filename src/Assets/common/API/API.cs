@@ -70,16 +70,12 @@ static class API
 
     public static void callAutorisation<ClassNameInput, ClassNameOutput>(ClassNameInput content, FUNC_VOID_GENERIC<ClassNameOutput> callback)
     {
-        APIRequesType type = APIRequesType.POST;
-
-        callController(autorizationControllerName, type, content, callback);
+        callController(autorizationControllerName, APIRequesType.POST, content, callback);
     }
 
     public static void callRegistration<ClassNameInput, ClassNameOutput>(ClassNameInput content, FUNC_VOID_GENERIC<ClassNameOutput> callback)
     {
-        APIRequesType type = APIRequesType.POST;
-
-        callController(registrationControllerName, type, content, callback);
+        callController(registrationControllerName, APIRequesType.POST, content, callback);
     }
 
     private static async void callController<ClassNameInput, ClassNameOutput>(string requestUri, APIRequesType type, FUNC_VOID_GENERIC<ClassNameOutput> callback)

@@ -103,9 +103,7 @@ namespace Assets.Scenes.Game.GameManager_
 
         public static void changePhase()
         {
-            GAME_PHASE_TYPE toPhase = stateMachine.stepPhaseI;
-
-            gameManager_message_changePhase.send(toPhase);
+            gameManager_message_changePhase.send(stateMachine.stepPhaseI);
         }
 
 

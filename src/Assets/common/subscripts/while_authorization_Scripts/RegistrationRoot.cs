@@ -60,8 +60,7 @@ public class RegistrationRoot : MonoBehaviour
     }
     public void trimWhiteSpace(InputField input)
     {
-        string buffer = input.text.Trim();
-        input.text = buffer;
+        input.text = input.text.Trim();
     }
 
     private void openRegistrationErrorMessage(string desctiption)

@@ -11,8 +11,7 @@ namespace Assets.Scenes.Game.GameManager_.GameManager_messages_ {
             body.operationType = GAME_OPERATION_TYPE.changePhase;
             body.phaseNow = newPhase;
 
-            string desereliMessage = JSON.serialize(body);
-            API.SendWebSocket(desereliMessage);
+            API.SendWebSocket(JSON.serialize(body));
         }
     }
 }

@@ -13,8 +13,7 @@ namespace Assets.Scenes.Game.GameManager_.GameManager_messages_ {
             body.newLocation = gameManager_Message_moveMinion_struct.newLocation;
             body.newLocationIndex = gameManager_Message_moveMinion_struct.newLocationIndex;
 
-            string desereliMessage = JSON.serialize(body);
-            API.SendWebSocket(desereliMessage);
+            API.SendWebSocket(JSON.serialize(body));
         }
     }
 }

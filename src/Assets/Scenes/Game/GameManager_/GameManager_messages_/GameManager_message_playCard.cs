@@ -13,8 +13,7 @@ namespace Assets.Scenes.Game.GameManager_.GameManager_messages_ {
             body.field_location = gameManager_Message_PlayCard.location;
             body.field_locationIndex = gameManager_Message_PlayCard.locationIndex;
 
-            string desereliMessage = JSON.serialize(body);
-            API.SendWebSocket(desereliMessage);
+            API.SendWebSocket(JSON.serialize(body));
         }
     }
 }

@@ -12,8 +12,7 @@ namespace Assets.Scenes.Game.GameManager_.GameManager_messages_ {
             body.operationType = GAME_OPERATION_TYPE.selectMinion;
             body.minionId = minionId;
 
-            string desereliMessage = JSON.serialize(body);
-            API.SendWebSocket(desereliMessage);
+            API.SendWebSocket(JSON.serialize(body));
         }
     }
 }
