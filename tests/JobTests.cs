@@ -101,7 +101,16 @@ namespace Tests {
             Play.run("click " + ghoulId);
             Assert.Equal("Ghoul", Play.text("cardPreview/preview-" + ghoulId + "/name"));
             Assert.Equal("A hungry ghoul from the old cemetery.", Play.text("cardDescription"));
+            Assert.DoesNotContain("CardTemplate_Face", Play.roots());
             Play.load(ClientMetadata.sceneName_MainMenu, "click back");
+
+            Play.begin();
+            string log = Play.offline(() => {
+                UnityEngine.SceneManagement.SceneManager.LoadScene(ClientMetadata.sceneName_Bestiary);
+                Play.until(() => Play.find("cardListContent") != null);
+            });
+            Assert.DoesNotContain("NullReferenceException", log);
+            Assert.Empty(Play.children("cardListContent"));
         }
 
         [Fact]

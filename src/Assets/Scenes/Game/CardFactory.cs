@@ -61,6 +61,7 @@ public class CardFactory
 
         string pathToTemplate = side == CardSide.shirt ? "Prefabs/CardTemplate/CardTemplate_Shirt" : "Prefabs/CardTemplate/CardTemplate_Face";
         template = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(pathToTemplate));
+        template.SetActive(false);
 
         this.side = side;
 
@@ -164,9 +165,11 @@ public class CardFactory
     private GameObject getFilledCardTemplate(Guid deckId, Guid cardId, string gameObjectName, CardFactory_Substitute substitute)
     {
         GameObject cardObject = UnityEngine.Object.Instantiate(template);
+        cardObject.SetActive(true);
 
         if (side == CardSide.shirt)
         {
+            cardObject.name = string.IsNullOrEmpty(gameObjectName) ? "" : gameObjectName;
             return cardObject;
         }
 

@@ -151,7 +151,7 @@ static class API
         catch (System.Exception e) when (e is System.IO.IOException || e is HttpRequestException)
         {
             UnityEngine.Debug.Log(e);
-            return new HttpResponseMessage();
+            return new HttpResponseMessage(System.Net.HttpStatusCode.ServiceUnavailable);
         }
     }
 

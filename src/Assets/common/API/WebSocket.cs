@@ -113,6 +113,7 @@ namespace Assets.common.API
             catch (Exception ex) when (ex is IOException || ex is WebSocketException || ex is ObjectDisposedException)
             {
                 Debug.Log(ex);
+                webSocket.Dispose();
                 if (onCloseCallback != null)
                 {
                     onCloseCallback(false);

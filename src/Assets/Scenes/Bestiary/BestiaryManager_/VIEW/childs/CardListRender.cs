@@ -22,7 +22,7 @@ namespace Assets.Scenes.Bestiary.BestiaryManager_.VIEW.childs {
         }
 
         public void render(Guid deckId) {
-            foreach (Guid cardId in getCardIds(deckId)) {
+            foreach (Guid cardId in getCardIds(deckId) ?? new List<Guid>()) {
                 string transformName = cardId.ToString();
                 GameObject cardObj = cardModel.getCardByCardInfo<CardBehavior>(deckId, cardId, transformName);
                 cardObj.transform.parent = this.cardListContent.transform;
