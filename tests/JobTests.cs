@@ -61,6 +61,8 @@ namespace Tests {
                 Play.run("key tab", "wait 0");
                 Assert.Same(Play.find("form/" + name), EventSystem.current.currentSelectedGameObject);
             }
+            Play.run("key", "key nokey", "wait", "type signIn Ann");
+            Assert.Equal(ClientMetadata.sceneName_Authorization, Play.scene);
         }
 
         [Fact]

@@ -53,10 +53,16 @@ namespace Host {
                     Console.Write(show());
                     return;
                 case "key":
-                    Input.pressKey(Enum.Parse<KeyCode>(words[1], true));
+                    if (words.Length > 1 && Enum.TryParse(words[1], true, out KeyCode key))
+                        Input.pressKey(key);
+                    else
+                        Console.WriteLine("bad argument: " + line);
                     return;
                 case "wait":
-                    wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+                    if (words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                        wait(seconds);
+                    else
+                        Console.WriteLine("bad argument: " + line);
                     return;
                 case "quit":
                     Application.Quit();
@@ -69,6 +75,10 @@ namespace Host {
             switch (words[0]) {
                 case "type":
                     InputField field = target.GetComponent<InputField>();
+                    if (field == null) {
+                        Console.WriteLine("no input field: " + line);
+                        break;
+                    }
                     field.text = words.Length > 2 ? words[2] : "";
                     field.onEndEdit.Invoke(field.text);
                     break;
